@@ -1,0 +1,187 @@
+using UnityEngine;
+
+/// <summary>
+/// Sets up the selected level's geometry, traffic, start pose, and the chain of destinations with
+/// passenger stops.
+/// </summary>
+public class LevelController : GameElements
+{
+    private int currentDestination;
+
+    private void OnEnable()
+    {
+        // The level is activated in OnEnable, so it depends on selectedLevel having been set by
+        // GeneralController's OnEnable first.
+        ActivateTheSelectedLevel();
+    }
+
+    private void Start()
+    {
+        currentDestination = 0;
+        SetTheActiveLevelStartingPosition();
+        TrafficManagement();
+        enableAllDestinationOfCurrentLevel();
+        game.model.general.isPickup = false;
+    }
+
+    private void TrafficManagement()
+    {
+        // Mode 1 runs with no traffic at all; in mode 0 certain traffic groups are hidden per
+        // level. Levels 7 and 8 keep every group.
+        if (ModeSelection.mode == 1)
+        {
+            game.view.Traffic.SetActive(value: false);
+            return;
+        }
+        game.view.Traffic.SetActive(value: true);
+        if (game.model.general.selectedLevel == 0)
+        {
+            game.view.Traffic1.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 1)
+        {
+            game.view.Traffic1.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 2)
+        {
+            game.view.Traffic2.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 3)
+        {
+            game.view.Traffic3.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 4)
+        {
+            game.view.Traffic3.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 5)
+        {
+            game.view.Traffic2.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 6)
+        {
+            game.view.Traffic1.SetActive(value: false);
+            game.view.Traffic2.SetActive(value: false);
+            return;
+        }
+        if (game.model.general.selectedLevel == 9)
+        {
+            game.view.Traffic1.SetActive(value: false);
+            game.view.Traffic2.SetActive(value: false);
+        }
+    }
+
+    public void ActivateTheSelectedLevel()
+    {
+        for (int i = 0; i < game.view.level.AllLevels.Length; i++)
+        {
+            if (i == game.model.general.selectedLevel)
+            {
+                game.view.level.AllLevels[i].SetActive(value: true);
+            }
+            else
+            {
+                game.view.level.AllLevels[i].SetActive(value: false);
+            }
+        }
+    }
+
+    public void SetTheActiveLevelStartingPosition()
+    {
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Transform>().position = game.view.level.level_no[game.model.general.selectedLevel].starting_point.GetComponent<Transform>().position;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Transform>().rotation = game.view.level.level_no[game.model.general.selectedLevel].starting_point.GetComponent<Transform>().rotation;
+    }
+
+    public void ActivateNextDestinationPoint()
+    {
+        // Destination 0 is the first goal; reaching the last one completes the level instead of
+        // activating another.
+        currentDestination++;
+        if (currentDestination >= game.view.level.level_no[game.model.general.selectedLevel].destination_point.Length)
+        {
+            game.controller.general.LevelComplete();
+            return;
+        }
+        // Stops alternate: the pickup flag chooses between a civilian1 stop and a civilian2 stop,
+        // and each wait handler flips it.
+        if (!game.model.general.isPickup)
+        {
+            Passenger1Stop();
+        }
+        else
+        {
+            Passenger2Stop();
+        }
+        game.view.level.level_no[game.model.general.selectedLevel].destination_point[currentDestination].SetActive(value: true);
+    }
+
+    private void Passenger1Stop()
+    {
+        // The HUD is hidden for the 2 s stop, so the player cannot drive while the passenger is
+        // shown.
+        game.model.ui.GamePlay.SetActive(value: false);
+        game.model.general.civilian1[game.model.general.selectedLevel].SetActive(value: true);
+        Invoke("waitForPassenger1", 2f);
+    }
+
+    private void Passenger2Stop()
+    {
+        game.model.ui.GamePlay.SetActive(value: false);
+        game.model.general.civilian2[game.model.general.selectedLevel].SetActive(value: true);
+        Invoke("waitForPassenger2", 2f);
+    }
+
+    private void waitForPassenger1()
+    {
+        game.model.ui.GamePlay.SetActive(value: true);
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Rigidbody>().isKinematic = false;
+        // These inputs are cleared on vehicle 1 only, whichever vehicle is selected.
+        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().brakeInput = 0f;
+        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
+        game.model.general.civilian1[game.model.general.selectedLevel].SetActive(value: false);
+        game.model.ui.HintBoxText.text = game.model.general.Message1[game.model.general.selectedLevel];
+        game.model.ui.HintBox.SetActive(value: true);
+        // The hint box hides after 5 s; another stop within that time restarts the hint but leaves
+        // the earlier Invoke pending.
+        Invoke("HideHintBox", 5f);
+        game.model.general.isPickup = true;
+    }
+
+    private void waitForPassenger2()
+    {
+        game.model.ui.GamePlay.SetActive(value: true);
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Rigidbody>().isKinematic = false;
+        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().brakeInput = 0f;
+        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
+        game.model.general.civilian2[game.model.general.selectedLevel].SetActive(value: false);
+        game.model.ui.HintBoxText.text = game.model.general.Message2[game.model.general.selectedLevel];
+        game.model.ui.HintBox.SetActive(value: true);
+        Invoke("HideHintBox", 5f);
+        game.model.general.isPickup = false;
+    }
+
+    private void HideHintBox()
+    {
+        game.model.ui.HintBox.SetActive(value: false);
+    }
+
+    public void enableAllDestinationOfCurrentLevel()
+    {
+        for (int i = 0; i < game.view.level.level_no[game.model.general.selectedLevel].destination_point.Length; i++)
+        {
+            // Only the minimap markers are enabled here; the destination objects themselves become
+            // active one at a time.
+            game.view.level.level_no[game.model.general.selectedLevel].destination_point[i].GetComponent<bl_MiniMapItem>().enabled = true;
+        }
+    }
+
+    private void Update()
+    {
+    }
+}
