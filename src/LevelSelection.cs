@@ -325,7 +325,7 @@ public class LevelSelection : MonoBehaviour {
 	{
 		// Only unlocked levels load. The static field carries the choice to the loading scene.
 		if (currentIndex <= PlayerPrefs.GetInt ("Level")) {
-			selected_level = currentIndex;
+			LevelSelection1.selected_level = currentIndex;
 			Application.LoadLevel ("loading");
 			} else {
 			LockedPanel.SetActive (true);

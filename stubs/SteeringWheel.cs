@@ -1,0 +1,12 @@
+// Stand-in for the on-screen steering wheel control: the host turns it (-1 full left, 1 full right).
+using UnityEngine;
+
+public class SteeringWheel : MonoBehaviour
+{
+	public float turn;
+
+	public float GetClampedValue()
+	{
+		return Mathf.Clamp(turn, -1f, 1f);
+	}
+}
