@@ -158,7 +158,7 @@ public static partial class Scenes
 			for (int d = 0; d < 3; d++)
 			{
 				GameObject destination = design.destination_point[d] = Obj(name + "Destination" + d, level, d == 0);
-				Place(destination, 0, 0, 200 * (d + 1));
+				Place(destination, 0, 0, 50 * (d + 1));
 				destination.AddComponent<bl_MiniMapItem>().enabled = false;
 				GameObject trigger = Obj(name + "Trigger" + d, destination);
 				trigger.AddComponent<Collider>();
@@ -173,7 +173,7 @@ public static partial class Scenes
 			if (i >= 10)
 			{
 				CheckDistance leader = Obj(name + "Leader", level).AddComponent<CheckDistance>();
-				Place(leader.gameObject, 0, 0, 20);
+				Place(leader.gameObject, 0, 0, 75);
 				leader.playerCar = view.player.player_vehicle.Select(car => car.transform).ToArray();
 				leader.distance_slider = distance;
 			}
@@ -197,6 +197,7 @@ public static partial class Scenes
 		Obj("StuckCar1", view.Traffic2, tag: "stucktraffic").AddComponent<Collider>();
 		Obj("StuckCar2", view.Traffic3, tag: "stucktraffic").AddComponent<Collider>();
 		HooterLights hooter = Obj("PoliceCar", tag: "security").AddComponent<HooterLights>();
+		hooter.gameObject.AddComponent<Collider>();
 		hooter.RedLight = Obj("RedLight", hooter.gameObject);
 		hooter.BlueLight = Obj("BlueLight", hooter.gameObject);
 		BarrierUp barrier = Obj("Barrier").AddComponent<BarrierUp>();

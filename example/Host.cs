@@ -144,10 +144,10 @@ public class Host
 			.Concat(type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(p => p.DeclaringType.Namespace != null && p.GetIndexParameters().Length == 0
 				&& p.DeclaringType != typeof(UnityEngine.Object) && p.DeclaringType != typeof(Component))
 				.Select(p => (p.Name, Type: p.PropertyType, Value: p.GetValue(o))));
-		return string.Join(" ", values.Where(v => !(v.Name == "enabled" && (bool)v.Value)).Select(v =>
+		return string.Join(" ", values.Where(v => !(v.Name == "enabled" && (bool)v.Value) && !typeof(Delegate).IsAssignableFrom(v.Type)).Select(v =>
 			v.Value == null || v.Value is UnityEngine.Object || v.Value is string || v.Type.IsPrimitive || v.Type.IsEnum || v.Type.IsValueType && v.Type.Namespace == "UnityEngine"
 				? prefix + v.Name + "=" + Format(v.Value)
-				: v.Value is IEnumerable || v.Value is Delegate ? null
+				: v.Value is IEnumerable ? null
 				: State(v.Value, prefix + v.Name + ".")).Where(s => !string.IsNullOrEmpty(s)));
 	}
 

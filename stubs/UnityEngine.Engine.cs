@@ -57,8 +57,9 @@ namespace UnityEngine
 		{
 			if (Pending >= 0)
 				Load(Pending);
-			Time.deltaTime = FrameTime * Time.timeScale;
-			clock += Time.deltaTime;
+			double step = 0.02 * Time.timeScale;
+			Time.deltaTime = (float)step;
+			clock += step;
 			foreach (MonoBehaviour script in Scripts())
 			{
 				if (!Runs(script) || script.started)
