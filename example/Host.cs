@@ -107,10 +107,13 @@ public class Host
 		}
 	}
 
-	/// <summary>The physics' part: the message goes to every script on the object.</summary>
+	/// <summary>The physics' part: the message goes to every script on the object, which must be active.</summary>
 	private static void Message(string name, string method, object arg)
 	{
-		foreach (MonoBehaviour script in Find(name).GetComponents<Component>().OfType<MonoBehaviour>())
+		GameObject target = Find(name);
+		if (!target.activeInHierarchy)
+			throw new ArgumentException(name + " is not active");
+		foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
 			Engine.Send(script, method, arg);
 	}
 

@@ -27,9 +27,9 @@ public class DestinationTrigger : GameElements {
             this.gameObject.transform.parent.GetComponent<bl_MiniMapItem>().DestroyReference();
 			game.controller.levels.ActivateNextDestinationPoint ();
             other.transform.parent.GetComponent<Rigidbody>().isKinematic = true;
-            // Brakes are always set on player_vehicle[1], whichever car entered.
-            game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().brakeInput = 1;
-            game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().handbrakeInput = 1;
+            // Brakes are set on the selected car, the one that is driven.
+            game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().brakeInput = 1;
+            game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().handbrakeInput = 1;
         }
     }
 

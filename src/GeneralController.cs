@@ -42,9 +42,8 @@ public class GeneralController : GameElements
             game.model.general.selectedLevel = LevelSelection2.selected_level + 10;
         }
         SetPlayerMiniMapIcon();
-        // The vehicle is always forced to index 1 here, so any CurrentCar value saved by
-        // changePlayerCar is not read back in this method.
-        game.model.general.selectedVehicle = 1;
+        // The car saved by changePlayerCar, car 1 when none is saved.
+        game.model.general.selectedVehicle = PlayerPrefs.GetInt("CurrentCar", 1);
         game.model.general.isGameStart = false;
         StartObjective();
     }

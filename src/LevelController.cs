@@ -141,9 +141,8 @@ public class LevelController : GameElements
     {
         game.model.ui.GamePlay.SetActive(value: true);
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Rigidbody>().isKinematic = false;
-        // These inputs are cleared on vehicle 1 only, whichever vehicle is selected.
-        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().brakeInput = 0f;
-        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().brakeInput = 0f;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
         game.model.general.civilian1[game.model.general.selectedLevel].SetActive(value: false);
         game.model.ui.HintBoxText.text = game.model.general.Message1[game.model.general.selectedLevel];
         game.model.ui.HintBox.SetActive(value: true);
@@ -157,8 +156,8 @@ public class LevelController : GameElements
     {
         game.model.ui.GamePlay.SetActive(value: true);
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Rigidbody>().isKinematic = false;
-        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().brakeInput = 0f;
-        game.view.player.player_vehicle[1].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().brakeInput = 0f;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
         game.model.general.civilian2[game.model.general.selectedLevel].SetActive(value: false);
         game.model.ui.HintBoxText.text = game.model.general.Message2[game.model.general.selectedLevel];
         game.model.ui.HintBox.SetActive(value: true);

@@ -69,13 +69,14 @@ public class SoundController : GameElements {
 	}
 	
 	/// <summary>
-	/// Leaves the shutter, panel and camera sources unmuted. Nothing shown here unmutes these
+	/// Leaves the panel and camera sources, the music, unmuted. Nothing shown here unmutes these
 	/// sources again.
 	/// </summary>
 	public void MuteAllSources(){
 		game.model.sounds.LevelsSource.mute = true;
 		game.model.sounds.PoliceSource.mute = true;
 		game.model.sounds.ButtonSource.mute = true;
+		game.model.sounds.ShutterSource.mute = true;
 		MuteCarsSounds ();
 	}
 	
