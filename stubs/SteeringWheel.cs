@@ -1,4 +1,5 @@
 // Stand-in for the on-screen steering wheel control: the host turns it (-1 full left, 1 full right).
+using System;
 using UnityEngine;
 
 public class SteeringWheel : MonoBehaviour
@@ -7,6 +8,6 @@ public class SteeringWheel : MonoBehaviour
 
 	public float GetClampedValue()
 	{
-		return Mathf.Clamp(turn, -1f, 1f);
+		return Math.Clamp(turn, -1f, 1f);
 	}
 }

@@ -188,7 +188,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
 		public float sqrMagnitude { get { return x * x + y * y + z * z; } }
 		public static float Distance(Vector3 a, Vector3 b) { return (float)Math.Sqrt((a - b).sqrMagnitude); }
@@ -338,7 +337,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-		public static float Clamp(float value, float min, float max) { return Math.Max(min, Math.Min(max, value)); }
 	}
 
 	public static class Debug

@@ -19,7 +19,7 @@ public abstract class Session
 	{
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1f;
-		Input.acceleration = Vector3.zero;
+		Input.acceleration = new Vector3(0, 0, 0);
 		ModeSelection.mode = 0;
 		ModeSelection.isGameOvers = false;
 		LevelSelection.selected_level = 0;
