@@ -3,7 +3,6 @@ using System.Collections;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
@@ -91,20 +90,12 @@ public class Host
 	/// <summary>A UI event: the public method of the first active component of that type.</summary>
 	private static void Call(string type, string method, string arg)
 	{
-		Component target = Engine.Objects.Where(go => go.activeInHierarchy)
-			.Select(go => go.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == type))
+		MonoBehaviour target = Engine.Objects.Where(go => go.activeInHierarchy)
+			.Select(go => go.GetComponents<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == type))
 			.FirstOrDefault(c => c != null) ?? throw new ArgumentException("no active " + type);
 		MethodInfo info = target.GetType().GetMethods().FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1))
 			?? throw new ArgumentException(type + " has no public " + method);
-		object[] args = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, info.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
-		try
-		{
-			info.Invoke(target, args);
-		}
-		catch (TargetInvocationException e)
-		{
-			ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-		}
+		Engine.Send(target, method, arg == null ? new object[0] : new[] { Convert.ChangeType(arg, info.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
 	}
 
 	/// <summary>The physics' part: the message goes to every script on the object, which must be active.</summary>
