@@ -391,6 +391,7 @@ public class GeneralController : GameElements
             game.controller.sound.StopCameraSound();
             game.controller.sound.StopCarsSounds();
             game.controller.sound.StopPoliceSiren();
+            game.controller.sound.StopShutterSound();
             isGameOver = true;
             LanletraPlugin.instance.ShowGPAd();
             // isLevelPass is also set on failure, so that later calls to GameOver do nothing and

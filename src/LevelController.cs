@@ -146,8 +146,8 @@ public class LevelController : GameElements
         game.model.general.civilian1[game.model.general.selectedLevel].SetActive(value: false);
         game.model.ui.HintBoxText.text = game.model.general.Message1[game.model.general.selectedLevel];
         game.model.ui.HintBox.SetActive(value: true);
-        // The hint box hides after 5 s; another stop within that time restarts the hint but leaves
-        // the earlier Invoke pending.
+        // The hint box hides after 5 s; another stop within that time cancels the earlier Invoke.
+        CancelInvoke("HideHintBox");
         Invoke("HideHintBox", 5f);
         game.model.general.isPickup = true;
     }
@@ -161,6 +161,7 @@ public class LevelController : GameElements
         game.model.general.civilian2[game.model.general.selectedLevel].SetActive(value: false);
         game.model.ui.HintBoxText.text = game.model.general.Message2[game.model.general.selectedLevel];
         game.model.ui.HintBox.SetActive(value: true);
+        CancelInvoke("HideHintBox");
         Invoke("HideHintBox", 5f);
         game.model.general.isPickup = false;
     }

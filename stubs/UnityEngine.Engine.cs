@@ -25,6 +25,7 @@ namespace UnityEngine
 			public MonoBehaviour Owner;
 			public bool Coroutine;
 			public Action Run;
+			public string Method;
 		}
 
 		/// <summary>The build list: Application.LoadLevel takes a name or an index of it.</summary>
@@ -118,9 +119,14 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Schedule(MonoBehaviour owner, float delay, bool coroutine, Action run)
+		internal static void Schedule(MonoBehaviour owner, float delay, bool coroutine, Action run, string method = null)
 		{
-			timers.Add(new Timer { Due = clock + delay, Owner = owner, Coroutine = coroutine, Run = run });
+			timers.Add(new Timer { Due = clock + delay, Owner = owner, Coroutine = coroutine, Run = run, Method = method });
+		}
+
+		internal static void Cancel(MonoBehaviour owner, string method)
+		{
+			timers.RemoveAll(timer => timer.Owner == owner && timer.Method == method);
 		}
 
 		internal static void Step(MonoBehaviour owner, IEnumerator routine)

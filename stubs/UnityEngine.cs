@@ -111,7 +111,13 @@ namespace UnityEngine
 		/// <summary>Calls the method by name after time seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.Schedule(this, time, false, () => Engine.Send(this, methodName));
+			Engine.Schedule(this, time, false, () => Engine.Send(this, methodName), methodName);
+		}
+
+		/// <summary>Drops this script's pending Invoke calls of that method.</summary>
+		public void CancelInvoke(string methodName)
+		{
+			Engine.Cancel(this, methodName);
 		}
 
 		/// <summary>Runs the coroutine method by name; it stops when the object is deactivated.</summary>
