@@ -23,8 +23,8 @@ namespace UnityEngine
 		{
 			public double Due;
 			public MonoBehaviour Owner;
-			public bool Coroutine;
 			public Action Run;
+			/// <summary>The method an Invoke calls; null for a coroutine's next step.</summary>
 			public string Method;
 		}
 
@@ -119,9 +119,9 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void Schedule(MonoBehaviour owner, float delay, bool coroutine, Action run, string method = null)
+		internal static void Schedule(MonoBehaviour owner, float delay, Action run, string method = null)
 		{
-			timers.Add(new Timer { Due = clock + delay, Owner = owner, Coroutine = coroutine, Run = run, Method = method });
+			timers.Add(new Timer { Due = clock + delay, Owner = owner, Run = run, Method = method });
 		}
 
 		internal static void Cancel(MonoBehaviour owner, string method)
@@ -134,7 +134,7 @@ namespace UnityEngine
 			if (!routine.MoveNext())
 				return;
 			float wait = routine.Current is WaitForSeconds seconds ? seconds.seconds : 0f;
-			Schedule(owner, Math.Max(wait, FrameTime / 2), true, () => Step(owner, routine));
+			Schedule(owner, Math.Max(wait, FrameTime / 2), () => Step(owner, routine));
 		}
 
 		/// <summary>Activation wakes what was never woken and enables the rest; deactivation stops coroutines.</summary>
@@ -147,7 +147,7 @@ namespace UnityEngine
 				if (!Within(script.transform, go.transform))
 					continue;
 				if (!active)
-					timers.RemoveAll(timer => timer.Coroutine && timer.Owner == script);
+					timers.RemoveAll(timer => timer.Method == null && timer.Owner == script);
 				else if (script.gameObject.activeInHierarchy && !script.awoken)
 					Wake(script);
 				else if (script.gameObject.activeInHierarchy && script.enabled)

@@ -111,7 +111,7 @@ namespace UnityEngine
 		/// <summary>Calls the method by name after time seconds of scaled time.</summary>
 		public void Invoke(string methodName, float time)
 		{
-			Engine.Schedule(this, time, false, () => Engine.Send(this, methodName), methodName);
+			Engine.Schedule(this, time, () => Engine.Send(this, methodName), methodName);
 		}
 
 		/// <summary>Drops this script's pending Invoke calls of that method.</summary>
