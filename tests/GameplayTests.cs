@@ -13,7 +13,7 @@ public class GameplayTests : Session
 	private int Printed(string line) => Output.ToString().Split('\n').Count(l => l == line);
 
 	[Fact]
-	public void J8_CareerLevelStartsFrozenOnItsObjective()
+	public void CareerLevelStartsFrozenOnItsObjective()
 	{
 		PlayerPrefs.SetInt("Steer", 2);
 		PlayerPrefs.SetInt("StartSoundVolume", 1);
@@ -48,7 +48,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J8_FreeLevelShowsItsCharactersAndSirenFirst()
+	public void FreeLevelShowsItsCharactersAndSirenFirst()
 	{
 		Play(1, 3);
 		Assert.True(Shown("Level13") && Shown("DistanceBar"));
@@ -75,7 +75,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J9_DrivingControlsSetTheVehicleInputs()
+	public void DrivingControlsSetTheVehicleInputs()
 	{
 		Play(0, 0);
 		Live();
@@ -103,7 +103,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J10_InGameSteeringChoice()
+	public void InGameSteeringChoice()
 	{
 		Play(0, 0);
 		Live();
@@ -119,7 +119,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J11_LiftUpAndDown()
+	public void LiftUpAndDown()
 	{
 		Play(0, 0);
 		Live();
@@ -142,7 +142,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J12_CameraViewsCycle()
+	public void CameraViewsCycle()
 	{
 		Play(0, 0);
 		Live();
@@ -162,7 +162,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J13_DestinationsAndPassengerStops()
+	public void DestinationsAndPassengerStops()
 	{
 		Play(0, 0);
 		Live();
@@ -191,7 +191,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J14_TimerAndMedals()
+	public void TimerAndMedals()
 	{
 		Play(0, 0);
 		Run("wait 1");
@@ -209,7 +209,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J15_LevelCompleteUnlocksAndSavesTheRecord()
+	public void LevelCompleteUnlocksAndSavesTheRecord()
 	{
 		PlayerPrefs.SetInt("Level", 3);
 		Play(0, 3);
@@ -308,7 +308,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J16_TheTenthFastTrafficHitEndsTheGameOnce()
+	public void TheTenthFastTrafficHitEndsTheGameOnce()
 	{
 		Play(0, 0);
 		Live();
@@ -327,7 +327,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J17_DistanceFromTheLeaderFailsAFreeLevelOnce()
+	public void DistanceFromTheLeaderFailsAFreeLevelOnce()
 	{
 		Play(1, 0);
 		Live();
@@ -343,7 +343,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J18_GameOverShowsTheFailPanelAndStopsTheSounds()
+	public void GameOverShowsTheFailPanelAndStopsTheSounds()
 	{
 		Play(1, 0);
 		Live();
@@ -371,7 +371,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J19_PauseAndResultButtons()
+	public void PauseAndResultButtons()
 	{
 		Play(0, 0);
 		Live();
@@ -406,7 +406,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J23_TrafficStopsForVehicles()
+	public void TrafficStopsForVehicles()
 	{
 		Play(0, 3);
 		NavMeshAgent agent = Get<NavMeshAgent>("TrafficCar");
@@ -421,7 +421,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J24_BarriersOpen()
+	public void BarriersOpen()
 	{
 		Play(0, 0);
 		Run("call BarrierUp StartAnimation");
@@ -434,7 +434,7 @@ public class GameplayTests : Session
 	}
 
 	[Fact]
-	public void J25_Effects()
+	public void Effects()
 	{
 		Run("load main_menu", "wait 0.1");
 		Assert.NotEqual(Quaternion.identity, Engine.Find("PlayRing1").transform.localRotation);

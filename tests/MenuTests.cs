@@ -6,7 +6,7 @@ using Xunit;
 public class MenuTests : Session
 {
 	[Fact]
-	public void J1_MainMenuOpensWithSavedSettings()
+	public void MainMenuOpensWithSavedSettings()
 	{
 		PlayerPrefs.SetInt("StartMusicVolume", 1);
 		PlayerPrefs.SetFloat("MusicVolume", 0.3f);
@@ -39,7 +39,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void J2_MainMenuButtons()
+	public void MainMenuButtons()
 	{
 		PlayerPrefs.SetInt("Steer", 2);
 		Run("load main_menu", "call MainMenu BtnEvents Settings");
@@ -63,7 +63,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void J3_SettingsSaveSteeringTogglesAndVolumes()
+	public void SettingsSaveSteeringTogglesAndVolumes()
 	{
 		Run("load main_menu", "call MainMenu BtnEvents Settings", "call MainMenu BtnEvents Buttons");
 		Assert.Equal(1, PlayerPrefs.GetInt("Steer"));
@@ -99,7 +99,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void J4_ModeSelection()
+	public void ModeSelectionOpensOnCareerAndLoadsTheChosenPairs()
 	{
 		ModeSelection.mode = 1;
 		ModeSelection.isGameOvers = true;
@@ -117,7 +117,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void J5_CareerPairsOpenOnTheSavedLevelAndPage()
+	public void CareerPairsOpenOnTheSavedLevelAndPage()
 	{
 		PlayerPrefs.SetInt("Level", 10);
 		PlayerPrefs.SetInt("Star8", 2);
@@ -160,7 +160,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void J6_FreePairsUseTheSecretKeys()
+	public void FreePairsUseTheSecretKeys()
 	{
 		PlayerPrefs.SetInt("Level", 9);
 		PlayerPrefs.SetInt("SecretLevel", 3);
@@ -181,7 +181,7 @@ public class MenuTests : Session
 	}
 
 	[Fact]
-	public void J7_CarouselPagesLocksAndStartsTheChosenLevel()
+	public void CarouselPagesLocksAndStartsTheChosenLevel()
 	{
 		PlayerPrefs.SetInt("Level", 3);
 		PlayerPrefs.SetInt("Star4", 1);

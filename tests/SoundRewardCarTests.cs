@@ -8,7 +8,7 @@ public class SoundRewardCarTests : Session
 	private static AudioSource Source(string name) => Get<AudioSource>(name);
 
 	[Fact]
-	public void J20_PauseMenuSlidersSaveAndApplyToEverySource()
+	public void PauseMenuSlidersSaveAndApplyToEverySource()
 	{
 		Play(0, 0);
 		Live();
@@ -87,7 +87,7 @@ public class SoundRewardCarTests : Session
 	}
 
 	[Fact]
-	public void J21_RewardedVideoFailsToShowAndItsCallbackUnlocksTheNextLevel()
+	public void RewardedVideoFailsToShowAndItsCallbackUnlocksTheNextLevel()
 	{
 		Run("load level_selection1", "call RewardedVideoScript ShowRewardedVideo");
 		Assert.Contains("ShowRewardBasedVideo levelUnlock", Output.ToString());
@@ -132,7 +132,7 @@ public class SoundRewardCarTests : Session
 	}
 
 	[Fact]
-	public void J22_ChangeCarDrivesTheOtherCar()
+	public void ChangeCarDrivesTheOtherCar()
 	{
 		Play(0, 0);
 		Run("call GeneralController changePlayerCar");
