@@ -291,11 +291,11 @@ public class GeneralController : GameElements
         {
             if (i == game.model.general.selectedVehicle)
             {
-                game.view.player.player_vehicle[i].SetActive(value: true);
+                game.view.player.player_vehicle[i].SetActive(true);
             }
             else
             {
-                game.view.player.player_vehicle[i].SetActive(value: false);
+                game.view.player.player_vehicle[i].SetActive(false);
             }
         }
     }
@@ -315,11 +315,11 @@ public class GeneralController : GameElements
         {
             if (i == val)
             {
-                game.model.ui.panels[i].SetActive(value: true);
+                game.model.ui.panels[i].SetActive(true);
             }
             else
             {
-                game.model.ui.panels[i].SetActive(value: false);
+                game.model.ui.panels[i].SetActive(false);
             }
         }
     }
@@ -419,7 +419,7 @@ public class GeneralController : GameElements
         }
         else if (name == "Ok")
         {
-            game.model.ui.ObjectiveScreen.SetActive(value: false);
+            game.model.ui.ObjectiveScreen.SetActive(false);
             Time.timeScale = 1f;
             game.controller.sound.StopPanelsSound();
             game.controller.sound.PlayCameraSound();
@@ -481,12 +481,12 @@ public class GeneralController : GameElements
         }
         else if (name == "Dismiss")
         {
-            game.model.ui.RateUsDialogue.SetActive(value: false);
+            game.model.ui.RateUsDialogue.SetActive(false);
         }
         else if (name == "LikeIt")
         {
             PlayerPrefs.SetInt("RateUs", 1);
-            game.model.ui.RateUsDialogue.SetActive(value: false);
+            game.model.ui.RateUsDialogue.SetActive(false);
             AGameUtils.rateUsLink();
         }
         else if (name == "Tilt")
@@ -512,22 +512,22 @@ public class GeneralController : GameElements
             // matches val. Tilt (2) swaps in the CopyBreak control in place of OriginalBreak.
             if (i == PlayerPrefs.GetInt("Steer"))
             {
-                game.model.ui.steers[i].SetActive(value: true);
+                game.model.ui.steers[i].SetActive(true);
                 game.model.ui.steeringControls[i].GetComponent<Image>().sprite = game.model.ui.pressedSprites[i];
                 if (val == 2)
                 {
-                    game.model.ui.OriginalBreak.SetActive(value: false);
-                    game.model.ui.CopyBreak.SetActive(value: true);
+                    game.model.ui.OriginalBreak.SetActive(false);
+                    game.model.ui.CopyBreak.SetActive(true);
                 }
                 else
                 {
-                    game.model.ui.OriginalBreak.SetActive(value: true);
-                    game.model.ui.CopyBreak.SetActive(value: false);
+                    game.model.ui.OriginalBreak.SetActive(true);
+                    game.model.ui.CopyBreak.SetActive(false);
                 }
             }
             else
             {
-                game.model.ui.steers[i].SetActive(value: false);
+                game.model.ui.steers[i].SetActive(false);
                 // An inactive mode's button shows its Button's disabled sprite to mark it as not
                 // selected.
                 game.model.ui.steeringControls[i].GetComponent<Image>().sprite = game.model.ui.steeringControls[i].GetComponent<Button>().spriteState.disabledSprite;
@@ -542,19 +542,19 @@ public class GeneralController : GameElements
         {
             if (PlayerPrefs.GetInt("RateUs") == 0)
             {
-                game.model.ui.RateUsDialogue.SetActive(value: true);
+                game.model.ui.RateUsDialogue.SetActive(true);
             }
         }
         else if (game.model.general.selectedLevel == 6)
         {
             if (PlayerPrefs.GetInt("RateUs") == 0)
             {
-                game.model.ui.RateUsDialogue.SetActive(value: true);
+                game.model.ui.RateUsDialogue.SetActive(true);
             }
         }
         else
         {
-            game.model.ui.RateUsDialogue.SetActive(value: false);
+            game.model.ui.RateUsDialogue.SetActive(false);
         }
     }
 }

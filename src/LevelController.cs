@@ -30,50 +30,50 @@ public class LevelController : GameElements
         // level. Levels 7 and 8 keep every group.
         if (ModeSelection.mode == 1)
         {
-            game.view.Traffic.SetActive(value: false);
+            game.view.Traffic.SetActive(false);
             return;
         }
-        game.view.Traffic.SetActive(value: true);
+        game.view.Traffic.SetActive(true);
         if (game.model.general.selectedLevel == 0)
         {
-            game.view.Traffic1.SetActive(value: false);
+            game.view.Traffic1.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 1)
         {
-            game.view.Traffic1.SetActive(value: false);
+            game.view.Traffic1.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 2)
         {
-            game.view.Traffic2.SetActive(value: false);
+            game.view.Traffic2.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 3)
         {
-            game.view.Traffic3.SetActive(value: false);
+            game.view.Traffic3.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 4)
         {
-            game.view.Traffic3.SetActive(value: false);
+            game.view.Traffic3.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 5)
         {
-            game.view.Traffic2.SetActive(value: false);
+            game.view.Traffic2.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 6)
         {
-            game.view.Traffic1.SetActive(value: false);
-            game.view.Traffic2.SetActive(value: false);
+            game.view.Traffic1.SetActive(false);
+            game.view.Traffic2.SetActive(false);
             return;
         }
         if (game.model.general.selectedLevel == 9)
         {
-            game.view.Traffic1.SetActive(value: false);
-            game.view.Traffic2.SetActive(value: false);
+            game.view.Traffic1.SetActive(false);
+            game.view.Traffic2.SetActive(false);
         }
     }
 
@@ -83,11 +83,11 @@ public class LevelController : GameElements
         {
             if (i == game.model.general.selectedLevel)
             {
-                game.view.level.AllLevels[i].SetActive(value: true);
+                game.view.level.AllLevels[i].SetActive(true);
             }
             else
             {
-                game.view.level.AllLevels[i].SetActive(value: false);
+                game.view.level.AllLevels[i].SetActive(false);
             }
         }
     }
@@ -118,34 +118,34 @@ public class LevelController : GameElements
         {
             Passenger2Stop();
         }
-        game.view.level.level_no[game.model.general.selectedLevel].destination_point[currentDestination].SetActive(value: true);
+        game.view.level.level_no[game.model.general.selectedLevel].destination_point[currentDestination].SetActive(true);
     }
 
     private void Passenger1Stop()
     {
         // The HUD is hidden for the 2 s stop, so the player cannot drive while the passenger is
         // shown.
-        game.model.ui.GamePlay.SetActive(value: false);
-        game.model.general.civilian1[game.model.general.selectedLevel].SetActive(value: true);
+        game.model.ui.GamePlay.SetActive(false);
+        game.model.general.civilian1[game.model.general.selectedLevel].SetActive(true);
         Invoke("waitForPassenger1", 2f);
     }
 
     private void Passenger2Stop()
     {
-        game.model.ui.GamePlay.SetActive(value: false);
-        game.model.general.civilian2[game.model.general.selectedLevel].SetActive(value: true);
+        game.model.ui.GamePlay.SetActive(false);
+        game.model.general.civilian2[game.model.general.selectedLevel].SetActive(true);
         Invoke("waitForPassenger2", 2f);
     }
 
     private void waitForPassenger1()
     {
-        game.model.ui.GamePlay.SetActive(value: true);
+        game.model.ui.GamePlay.SetActive(true);
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Rigidbody>().isKinematic = false;
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().brakeInput = 0f;
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
-        game.model.general.civilian1[game.model.general.selectedLevel].SetActive(value: false);
+        game.model.general.civilian1[game.model.general.selectedLevel].SetActive(false);
         game.model.ui.HintBoxText.text = game.model.general.Message1[game.model.general.selectedLevel];
-        game.model.ui.HintBox.SetActive(value: true);
+        game.model.ui.HintBox.SetActive(true);
         // The hint box hides after 5 s; another stop within that time cancels the earlier Invoke.
         CancelInvoke("HideHintBox");
         Invoke("HideHintBox", 5f);
@@ -154,13 +154,13 @@ public class LevelController : GameElements
 
     private void waitForPassenger2()
     {
-        game.model.ui.GamePlay.SetActive(value: true);
+        game.model.ui.GamePlay.SetActive(true);
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Rigidbody>().isKinematic = false;
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().brakeInput = 0f;
         game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<EVP.VehicleController>().handbrakeInput = 0f;
-        game.model.general.civilian2[game.model.general.selectedLevel].SetActive(value: false);
+        game.model.general.civilian2[game.model.general.selectedLevel].SetActive(false);
         game.model.ui.HintBoxText.text = game.model.general.Message2[game.model.general.selectedLevel];
-        game.model.ui.HintBox.SetActive(value: true);
+        game.model.ui.HintBox.SetActive(true);
         CancelInvoke("HideHintBox");
         Invoke("HideHintBox", 5f);
         game.model.general.isPickup = false;
@@ -168,7 +168,7 @@ public class LevelController : GameElements
 
     private void HideHintBox()
     {
-        game.model.ui.HintBox.SetActive(value: false);
+        game.model.ui.HintBox.SetActive(false);
     }
 
     public void enableAllDestinationOfCurrentLevel()

@@ -67,12 +67,12 @@ public class PlayerController : GameElements
 
     public void EnableLights()
     {
-        game.view.player.properties[game.model.general.selectedVehicle].BrakeLights.SetActive(value: true);
+        game.view.player.properties[game.model.general.selectedVehicle].BrakeLights.SetActive(true);
     }
 
     public void DisableLights()
     {
-        game.view.player.properties[game.model.general.selectedVehicle].BrakeLights.SetActive(value: false);
+        game.view.player.properties[game.model.general.selectedVehicle].BrakeLights.SetActive(false);
     }
 
     public void HandBrake(int val)
