@@ -94,8 +94,8 @@ public class LevelController : GameElements
 
     public void SetTheActiveLevelStartingPosition()
     {
-        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Transform>().position = game.view.level.level_no[game.model.general.selectedLevel].starting_point.GetComponent<Transform>().position;
-        game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<Transform>().rotation = game.view.level.level_no[game.model.general.selectedLevel].starting_point.GetComponent<Transform>().rotation;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].transform.position = game.view.level.level_no[game.model.general.selectedLevel].starting_point.transform.position;
+        game.view.player.player_vehicle[game.model.general.selectedVehicle].transform.rotation = game.view.level.level_no[game.model.general.selectedLevel].starting_point.transform.rotation;
     }
 
     public void ActivateNextDestinationPoint()

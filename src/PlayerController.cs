@@ -43,16 +43,7 @@ public class PlayerController : GameElements
     /// </summary>
     public void goForward()
     {
-        int num;
-        if (game.model.ui.isForward)
-        {
-            num = 1;
-        }
-        else
-        {
-            num = -1;
-        }
-        game.model.general.vc.throttleInput = num;
+        game.model.general.vc.throttleInput = game.model.ui.isForward ? 1 : -1;
     }
 
     public void throttleZero()

@@ -52,7 +52,7 @@ public class RewardedVideoScript : GameElements {
             // can drive again.
             game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<AnimationControl>().ishitted = false;
             game.view.player.player_vehicle[game.model.general.selectedVehicle].GetComponent<AnimationControl>().numberofCollissions = 0;
-            game.model.general.hitcounts.text = 0.ToString();
+            game.model.general.hitcounts.text = "0";
             game.controller.general.isGameOver = false;
             game.controller.general.isLevelPass = false;
             game.controller.general.activatingPanels(0);
