@@ -1,7 +1,6 @@
 using UnityEngine;
 using DG.Tweening;
 using EVP;
-using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 
