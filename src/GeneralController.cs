@@ -12,7 +12,7 @@ public class GeneralController : GameElements
 
     private GameObject campos;
 
-    private bool isReached;
+    private bool isCameraMoving;
 
     public bool isLevelPass;
 
@@ -87,7 +87,7 @@ public class GeneralController : GameElements
         cam.transform.position = spotPosition.transform.position;
         cam.transform.rotation = spotPosition.transform.rotation;
         // The follow camera is disabled so it does not fight the scripted intro sweep;
-        // ProtocolLevelBreak turns it back on.
+        // HandOverControl turns it back on.
         Camera.main.GetComponent<VehicleCameraController>().enabled = false;
         cam.transform.Translate(Vector3.forward * Time.deltaTime);
         // StartGame at 4 s stops the sweep that begins at 1.5 s, giving about 2.5 s of scaled time
@@ -102,14 +102,14 @@ public class GeneralController : GameElements
 
     private void StartingMovingCamera()
     {
-        isReached = true;
+        isCameraMoving = true;
     }
 
     private void Update()
     {
         // The camera keeps facing the starting position while moving forward, so it closes in on
         // the car at camera_speed units per second for that level.
-        if (isReached)
+        if (isCameraMoving)
         {
             cam.transform.LookAt(campos.transform);
             cam.transform.Translate(Vector3.forward * Time.deltaTime * game.model.general.camera_speed[game.model.general.selectedLevel]);
@@ -118,7 +118,7 @@ public class GeneralController : GameElements
 
     private void StartGame()
     {
-        isReached = false;
+        isCameraMoving = false;
         // In mode 1 the level's characters show for a short cutscene before control is handed
         // over; in mode 0 control is handed over at once.
         if (mode == 1)
@@ -126,57 +126,57 @@ public class GeneralController : GameElements
             if (game.model.general.selectedLevel == 10)
             {
                 game.model.general.Level1Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 3.5f);
+                Invoke("HandOverControl", 3.5f);
             }
             else if (game.model.general.selectedLevel == 11)
             {
                 game.model.general.Level4Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 3.5f);
+                Invoke("HandOverControl", 3.5f);
             }
             else if (game.model.general.selectedLevel == 12)
             {
                 game.model.general.Level7Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
             else if (game.model.general.selectedLevel == 13)
             {
                 game.model.general.Level14Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
             else if (game.model.general.selectedLevel == 14)
             {
                 game.model.general.Level15Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 3.5f);
+                Invoke("HandOverControl", 3.5f);
             }
             else if (game.model.general.selectedLevel == 15)
             {
                 game.model.general.Level16Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
             else if (game.model.general.selectedLevel == 16)
             {
                 game.model.general.Level17Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
             else if (game.model.general.selectedLevel == 17)
             {
                 game.model.general.Level18Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
             else if (game.model.general.selectedLevel == 18)
             {
                 game.model.general.Level19Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
             else if (game.model.general.selectedLevel == 19)
             {
                 game.model.general.Level20Characters.SetActive(true);
-                Invoke("ProtocolLevelBreak", 4f);
+                Invoke("HandOverControl", 4f);
             }
         }
         else
         {
-            ProtocolLevelBreak();
+            HandOverControl();
         }
     }
 
@@ -235,7 +235,7 @@ public class GeneralController : GameElements
     /// Every cutscene character group is hidden regardless of level, so this also serves as a reset
     /// when called directly in mode 0.
     /// </summary>
-    private void ProtocolLevelBreak()
+    private void HandOverControl()
     {
         game.model.general.Level1Characters.SetActive(false);
         game.model.general.Level4Characters.SetActive(false);
