@@ -58,7 +58,7 @@ namespace UnityEngine
 		{
 			if (Pending >= 0)
 				Load(Pending);
-			double step = 0.02 * Time.timeScale;
+			double step = FrameTime * Time.timeScale;
 			Time.deltaTime = (float)step;
 			clock += step;
 			foreach (MonoBehaviour script in Scripts())
